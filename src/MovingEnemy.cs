@@ -17,10 +17,7 @@ public class MovingEnemy : MonoBehaviour
     }
 
     
-    /// <summary>
-    /// Unity only calls OnCollisionEnter, so this method never runs under that name.
-    /// </summary>
-    void OnColliderEnter(Collision c)
+    void OnCollisionEnter(Collision c)
     {
         if (c.transform.tag.Equals("Tile"))
         {

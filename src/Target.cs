@@ -25,8 +25,8 @@ public class Target : MonoBehaviour
             Debug.Log(transform.GetComponent<MovingPlayer>().shieldHealth + "<<");
         } else
         {
-            // Unshielded hits always remove 5 health, whatever the damage argument is.
-            health -= 5f;
+            // Unshielded hits remove the damage passed.
+            health -= damage;
         }
 
         Debug.Log(health);

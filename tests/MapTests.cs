@@ -6,15 +6,6 @@ using Xunit;
 
 public class MapTests : Play
 {
-    /// <summary>A 20 by 20 layout written by hand, with Windows line ends: border walls, open inside, and the changes given as (row, column, mark).</summary>
-    protected static void WriteMap(params (int row, int column, char mark)[] changes)
-    {
-        char[][] rows = Enumerable.Range(0, 20).Select(a => Enumerable.Range(0, 20)
-            .Select(b => a == 0 || a == 19 || b == 0 || b == 19 ? '#' : ' ').ToArray()).ToArray();
-        foreach (var (row, column, mark) in changes) rows[row][column] = mark;
-        File.WriteAllText(Application.dataPath + "/map.txt", string.Join("\r\n", rows.Select(r => new string(r))) + "\r\n");
-    }
-
     protected static string[] MapRows() => Program.Show().Split('\n').SkipWhile(r => !r.StartsWith("screen")).Skip(1).Where(r => r != "").ToArray();
 
     protected static PathFinding Path() => Find("Enemy").GetComponent<PathFinding>();

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -25,7 +26,18 @@ public abstract class Play
         foreach (string line in lines) Program.Run(line);
     }
 
+    /// <summary>A 20 by 20 layout written by hand, with Windows line ends: border walls, open inside, and the changes given as (row, column, mark).</summary>
+    protected static void WriteMap(params (int row, int column, char mark)[] changes)
+    {
+        char[][] rows = Enumerable.Range(0, 20).Select(a => Enumerable.Range(0, 20)
+            .Select(b => a == 0 || a == 19 || b == 0 || b == 19 ? '#' : ' ').ToArray()).ToArray();
+        foreach (var (row, column, mark) in changes) rows[row][column] = mark;
+        File.WriteAllText(Application.dataPath + "/map.txt", string.Join("\r\n", rows.Select(r => new string(r))) + "\r\n");
+    }
+
     protected static GameObject Find(string name) => Engine.objects.First(o => o.name == name || o.name == name + "(Clone)");
 
     protected static T Get<T>(string name) => Find(name).GetComponent<T>();
+
+    protected static float Health(string name) => (float)typeof(Target).GetField("health", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Get<Target>(name));
 }

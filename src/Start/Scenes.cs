@@ -176,8 +176,9 @@ public static class Scenes
         minimap.AddComponent<Camera>();
         minimap.AddComponent<MovingMinimapCamera>();
         Image filter = Obj("Filter", Canvas("HUD").transform).AddComponent<Image>();
-        GameObject zone = Obj("Zone", tag: "Zone");
-        zone.transform.localScale = new Vector3(16, 10, 16);
+        // The zone starts over the whole arena, so every spawn starts inside it.
+        GameObject zone = Obj("Zone", null, new Vector3(-0.5f, 0, -0.5f), "Zone");
+        zone.transform.localScale = new Vector3(30, 10, 30);
         zone.AddComponent<BoxCollider>().isTrigger = true;
         zone.AddComponent<MovingZone>().filter = filter;
     }

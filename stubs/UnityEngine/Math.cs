@@ -122,7 +122,8 @@ namespace UnityEngine
 
         static float Fade(float t) => t * t * t * (t * (t * 6 - 15) + 10);
 
-        static float Grad(int hash, float x, float y) => ((hash & 1) == 0 ? x : -x) + ((hash & 2) == 0 ? y : -y);
+        /// <summary>The corner's unit gradient, at one of 256 angles, dotted with the offset.</summary>
+        static float Grad(int hash, float x, float y) => MathF.Cos(hash * MathF.PI / 128) * x + MathF.Sin(hash * MathF.PI / 128) * y;
 
         /// <summary>2D gradient noise of Perlin's kind, scaled into 0..1.</summary>
         public static float PerlinNoise(float x, float y)
@@ -132,7 +133,7 @@ namespace UnityEngine
             int a = perm[xi] + yi, b = perm[xi + 1] + yi;
             float n = Lerp(Lerp(Grad(perm[a], xf, yf), Grad(perm[b], xf - 1, yf), u),
                            Lerp(Grad(perm[a + 1], xf, yf - 1), Grad(perm[b + 1], xf - 1, yf - 1), u), v);
-            return Clamp((n + 1) / 2, 0, 1);
+            return Clamp((n * MathF.Sqrt(2) + 1) / 2, 0, 1);
         }
     }
 

@@ -88,35 +88,46 @@ namespace UnityEngine
     {
         public static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
 
-        static IEnumerable<Collider> Colliders() => Engine.objects
+        static Collider[] Colliders() => Engine.objects
             .Where(o => !o.destroyed && o.activeInHierarchy)
             .SelectMany(o => o.components.OfType<Collider>()).ToArray();
 
         /// <summary>One fixed step for every rigidbody, with its contact and trigger messages.</summary>
         internal static void Step()
         {
-            var all = Colliders();
-            foreach (Rigidbody body in all.Select(c => c.attachedRigidbody).Where(r => r != null).Distinct().ToArray())
+            var all = Colliders().Select(c =>
+            {
+                c.Box(out Vector3 min, out Vector3 max);
+                return (collider: c, body: c.attachedRigidbody, min, max);
+            }).ToArray();
+            foreach (Rigidbody body in all.Select(c => c.body).Where(r => r != null).Distinct().ToArray())
             {
                 if (body.gameObject.destroyed || !body.gameObject.activeInHierarchy) continue;
                 if (body.useGravity) body.velocity += gravity * Time.deltaTime;
                 body.transform.position += body.velocity * Time.deltaTime;
-                Collider[] own = all.Where(c => c.attachedRigidbody == body).ToArray();
+                Collider[] own = all.Where(c => c.body == body).Select(c => c.collider).ToArray();
                 var contacts = new HashSet<Collider>();
                 var triggers = new HashSet<Collider>();
-                foreach (Collider other in all.Except(own))
+                foreach (var (other, otherBody, min, max) in all)
+                {
+                    if (otherBody == body) continue;
+                    Vector3 bmin = min, bmax = max;
+                    if (otherBody != null) other.Box(out bmin, out bmax);
                     foreach (Collider mine in own)
                     {
+                        mine.Box(out Vector3 amin, out Vector3 amax);
+                        float overlap = Overlap(amin, amax, bmin, bmax);
                         if (other.isTrigger || mine.isTrigger)
                         {
-                            if (Overlap(mine, other, 0) > 0) triggers.Add(other);
+                            if (overlap > 0) triggers.Add(other);
                         }
-                        else
+                        else if (overlap > -1e-3f)
                         {
-                            PushOut(body, mine, other);
-                            if (Overlap(mine, other, 1e-3f) > 0) contacts.Add(other);
+                            if (overlap > 0) PushOut(body, amin, amax, bmin, bmax);
+                            contacts.Add(other);
                         }
                     }
+                }
                 Collider first = own[0];
                 foreach (Collider other in contacts.Except(body.contacts))
                 {
@@ -144,27 +155,22 @@ namespace UnityEngine
                 if (Engine.Runs(b)) Engine.Send(b, message, argument);
         }
 
-        /// <summary>The smallest overlap of the two boxes over the three axes, each widened by slack; 0 or less when apart.</summary>
-        static float Overlap(Collider a, Collider b, float slack)
+        /// <summary>The smallest overlap of two boxes over the three axes; 0 or less when apart.</summary>
+        static float Overlap(Vector3 amin, Vector3 amax, Vector3 bmin, Vector3 bmax)
         {
-            a.Box(out Vector3 amin, out Vector3 amax);
-            b.Box(out Vector3 bmin, out Vector3 bmax);
             float least = float.MaxValue;
-            for (int i = 0; i < 3; i++) least = Math.Min(least, Math.Min(amax[i] - bmin[i], bmax[i] - amin[i]) + slack);
+            for (int i = 0; i < 3; i++) least = Math.Min(least, Math.Min(amax[i] - bmin[i], bmax[i] - amin[i]));
             return least;
         }
 
         /// <summary>Moves the body out of the solid box along the axis of least overlap and stops it on that axis.</summary>
-        static void PushOut(Rigidbody body, Collider mine, Collider other)
+        static void PushOut(Rigidbody body, Vector3 amin, Vector3 amax, Vector3 bmin, Vector3 bmax)
         {
-            mine.Box(out Vector3 amin, out Vector3 amax);
-            other.Box(out Vector3 bmin, out Vector3 bmax);
-            int axis = -1;
+            int axis = 0;
             float least = float.MaxValue, shift = 0;
             for (int i = 0; i < 3; i++)
             {
                 float up = bmax[i] - amin[i], down = amax[i] - bmin[i];
-                if (up <= 0 || down <= 0) return;
                 if (Math.Min(up, down) < least)
                 {
                     axis = i;
