@@ -4,8 +4,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 /// <summary>
-/// Grid editor. map records walls '#', potions '|' and floor ' ' as they are edited. realMap is set
-/// only in Start, and it is what gets written to map.txt.
+/// Grid editor. map records walls '#', potions '|' and floor ' ' as they are edited. clickExit copies
+/// it into realMap, and that is what gets written to map.txt.
 /// </summary>
 public class DesignTool : MonoBehaviour
 {
@@ -54,23 +54,24 @@ public class DesignTool : MonoBehaviour
         Cursor.SetCursor(null, hotspot, cursorMode);
     }
     /// <summary>
-    /// Flood-fills from open cells, then any cell still ' ' rejects the layout. On rejection every
-    /// cell, border included, is reset to floor and the editor stays open.
+    /// Flood-fills from the first open cell, then any cell still ' ' rejects the layout. On rejection
+    /// map is restored from realMap, the layout as edited, and the editor stays open.
     /// </summary>
     public void clickExit()
     {
+        realMap = (char[,])map.Clone();
         for (int x = 0; x < 20; x++)
         {
             for (int y = 0; y < 20; y++)
             {
                 if (map[y, x] == ' ')
                 {
-                    floodFill(x, y);
-                    // Leaves only the inner loop. The outer loop goes on scanning later columns.
-                    break;
+                    floodFill(y, x);
+                    goto check;
                 }
             }
         }
+        check:
         for (int x = 0; x < 20; x++)
         {
             for (int y = 0; y < 20; y++)
@@ -82,7 +83,7 @@ public class DesignTool : MonoBehaviour
                     {
                         for (int j = 0; j < 20; j++)
                         {
-                            map[i, j] = ' ';
+                            map[i, j] = realMap[i, j];
                         }
                     }
                     return;

@@ -6,8 +6,6 @@ using Xunit;
 
 public class MapTests : Play
 {
-    protected static string[] MapRows() => Program.Show().Split('\n').SkipWhile(r => !r.StartsWith("screen")).Skip(1).Where(r => r != "").ToArray();
-
     protected static PathFinding Path() => Find("Enemy").GetComponent<PathFinding>();
 
     [Fact]

@@ -35,6 +35,9 @@ public abstract class Play
         File.WriteAllText(Application.dataPath + "/map.txt", string.Join("\r\n", rows.Select(r => new string(r))) + "\r\n");
     }
 
+    /// <summary>The rows of show's map, the top one farthest north.</summary>
+    protected static string[] MapRows() => Program.Show().Split('\n').SkipWhile(r => !r.StartsWith("screen")).Skip(1).Where(r => r != "").ToArray();
+
     protected static GameObject Find(string name) => Engine.objects.First(o => o.name == name || o.name == name + "(Clone)");
 
     protected static T Get<T>(string name) => Find(name).GetComponent<T>();
