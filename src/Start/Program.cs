@@ -59,7 +59,7 @@ public static class Program
                 default: Console.WriteLine("unknown command: " + line); break;
             }
         }
-        catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException || e is InvalidOperationException)
+        catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
         {
             Console.WriteLine("cannot read: " + line);
         }

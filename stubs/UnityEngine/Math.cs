@@ -25,9 +25,7 @@ namespace UnityEngine
         public Vector3 normalized => magnitude > 1e-6f ? this / magnitude : zero;
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-        public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-        public static Vector3 operator *(float d, Vector3 a) => a * d;
         public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
@@ -90,8 +88,6 @@ namespace UnityEngine
         }
 
         static float Angle(float radians) => (radians * Mathf.Rad2Deg % 360 + 360) % 360;
-
-        public override string ToString() => eulerAngles.ToString();
     }
 
     public struct Color

@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Impulse }
+    public enum ForceMode { Impulse }
 
     public enum RigidbodyConstraints { None, FreezeRotation = 112 }
 
@@ -48,20 +48,18 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public bool useGravity = true;
-        public float mass = 1;
         public RigidbodyConstraints constraints;
         internal HashSet<Collider> contacts = new HashSet<Collider>(), triggers = new HashSet<Collider>();
 
-        public void AddForce(float x, float y, float z) => velocity += new Vector3(x, y, z) * (Time.deltaTime / mass);
+        public void AddForce(float x, float y, float z) => velocity += new Vector3(x, y, z) * Time.deltaTime;
 
-        /// <summary>Pushes away from a point below the explosion by the upwards modifier, fading to nothing at the radius.</summary>
+        /// <summary>An impulse away from a point the upwards modifier below the explosion, fading to nothing at the radius.</summary>
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier, ForceMode mode)
         {
             Vector3 d = transform.position - (explosionPosition - Vector3.up * upwardsModifier);
             float distance = d.magnitude;
             if (distance > explosionRadius) return;
-            Vector3 push = d.normalized * explosionForce * (1 - distance / explosionRadius);
-            velocity += mode == ForceMode.Impulse ? push / mass : push * (Time.deltaTime / mass);
+            velocity += d.normalized * explosionForce * (1 - distance / explosionRadius);
         }
     }
 
@@ -81,7 +79,6 @@ namespace UnityEngine
     {
         public Transform transform;
         public Collider collider;
-        public float distance;
     }
 
     public static class Physics
@@ -210,7 +207,7 @@ namespace UnityEngine
                 }
                 if (enter < 0 || enter > exit || enter > nearest) continue;
                 nearest = enter;
-                hitInfo = new RaycastHit { transform = c.attachedRigidbody?.transform ?? c.transform, collider = c, distance = enter };
+                hitInfo = new RaycastHit { transform = c.attachedRigidbody?.transform ?? c.transform, collider = c };
             }
             return hitInfo.collider != null;
         }

@@ -48,9 +48,9 @@ namespace UnityEngine
         }
     }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Locked }
 
-    public enum CursorMode { Auto, ForceSoftware }
+    public enum CursorMode { Auto }
 
     public static class Cursor
     {
