@@ -60,7 +60,7 @@ namespace UnityEngine
         {
             Time.frameCount++;
             foreach (MonoBehaviour b in Behaviours().Where(b => !b.started).ToArray())
-                if (Runs(b) && !b.started)
+                if (Runs(b))
                 {
                     b.started = true;
                     if (Send(b, "Start") is IEnumerator routine) b.StartCoroutine(routine);

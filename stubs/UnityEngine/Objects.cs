@@ -102,18 +102,9 @@ namespace UnityEngine
 
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
-        public void SetActive(bool value)
-        {
-            activeSelf = value;
-            if (live) Engine.Awake(this);
-        }
+        public void SetActive(bool value) => activeSelf = value;
 
-        public T AddComponent<T>() where T : Component, new()
-        {
-            T c = (T)Add(new T());
-            if (live) Engine.Awake(this);
-            return c;
-        }
+        public T AddComponent<T>() where T : Component, new() => (T)Add(new T());
 
         internal Component Add(Component c)
         {

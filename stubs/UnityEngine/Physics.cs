@@ -11,7 +11,7 @@ namespace UnityEngine
 
     public enum RigidbodyConstraints { None, FreezeRotation = 112 }
 
-    public class Collider : Component
+    public abstract class Collider : Component
     {
         public bool isTrigger;
 
@@ -25,7 +25,7 @@ namespace UnityEngine
             }
         }
 
-        internal virtual void Box(out Vector3 min, out Vector3 max) => min = max = transform.position;
+        internal abstract void Box(out Vector3 min, out Vector3 max);
     }
 
     /// <summary>An axis-aligned box from the object's world position and scale; rotation is ignored.</summary>
