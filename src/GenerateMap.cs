@@ -133,9 +133,7 @@ public class GenerateMap : MonoBehaviour {
                         map[y, x] = 'P';
                         Instantiate(player, new Vector3((-mapSize.x / 2) + (TilePrefab.localScale.x * x), 0f, (-mapSize.z / 2) + (TilePrefab.localScale.z * y)), Quaternion.identity);
                     }
-                    // This is a separate if rather than else-if, so the enemy may be placed on the
-                    // same cell right after the player.
-                    if (UnityEngine.Random.Range(0, 100) < 50 && !isEnemySpawn && isPlayerSpawn)
+                    else if (UnityEngine.Random.Range(0, 100) < 50 && !isEnemySpawn && isPlayerSpawn)
                     {
                         isEnemySpawn = true;
                         map[y, x] = 'E';
@@ -191,7 +189,7 @@ public class GenerateMap : MonoBehaviour {
             // Expects at least 20 lines of 20 characters in map.txt. ReadLine consumes the rest of
             // each line, including its line break.
             string filePath = Application.dataPath + "/map.txt";
-            StreamReader str = new StreamReader(filePath);
+            using StreamReader str = new StreamReader(filePath);
             for (int a = 0; a < 20; a++)
             {
                 for (int b = 0; b < 20; b++)

@@ -10,8 +10,8 @@ public class MovingFigure : MonoBehaviour {
     // Use this for initialization
     void Start () {
         animator = GetComponent<Animator>();
-        // Reads the rotation quaternion's y component, not an angle in degrees.
-        currRotation = transform.rotation.y;
+        // Stored in tenths of the heading, as it is scaled by 10 when applied.
+        currRotation = transform.rotation.eulerAngles.y / 10;
     }
 	
 	// Update is called once per frame

@@ -24,7 +24,7 @@ public class MovingMinimapCamera : MonoBehaviour
 
         {
             player = GameObject.FindGameObjectWithTag("Player");
-
+            if (player == null) return;
         }
         
         Vector3 newPosition = player.transform.position;

@@ -127,7 +127,7 @@ public class MovingPlayer : MonoBehaviour
         currentPosition = Camera.main.transform.position;
         currentPosition.y = transform.position.y + 2f;
         Camera.main.transform.position = currentPosition;
-        transform.rotation = Quaternion.Euler(new Vector3(ver, hor, 0));
+        transform.rotation = Quaternion.Euler(new Vector3(0, hor, 0));
     }
 
 }

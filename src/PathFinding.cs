@@ -52,6 +52,11 @@ public class PathFinding : MonoBehaviour {
 
     public void initialPathFinding()
     {
+        // Clears what the previous search left, so each search starts afresh.
+        found = false;
+        tileList.Clear();
+        tileGoal.Clear();
+        foreach (Tile t in logicMap) { t.visit = false; t.distance = 9999; t.parent = null; }
         logicMap[startY, startX].symbol = 'S';
         logicMap[startY, startX].distance=0f;
         logicMap[endY, endX].symbol = 'E';

@@ -76,14 +76,15 @@ public class EditorTests : Play
     public void ExitPassesOnlyALayoutWhoseOpenCellsAllConnect()
     {
         DesignTool tool = Get<DesignTool>("DesignTool");
-        var cases = new (int a, int b)[][]
+        var cases = new (bool valid, (int a, int b)[] walls)[]
         {
-            new[] { (1, 2), (2, 1) },
-            Enumerable.Range(1, 18).Select(b => (10, b)).ToArray(),
-            Enumerable.Range(1, 18).Select(a => (a, 10)).ToArray(),
-            Enumerable.Range(1, 17).Select(b => (10, b)).ToArray(),
+            (false, new[] { (1, 2), (2, 1) }),
+            (true, new[] { (1, 1), (1, 2) }),
+            (false, Enumerable.Range(1, 18).Select(b => (10, b)).ToArray()),
+            (false, Enumerable.Range(1, 18).Select(a => (a, 10)).ToArray()),
+            (true, Enumerable.Range(1, 17).Select(b => (10, b)).ToArray()),
         };
-        foreach (var walls in cases)
+        foreach (var (valid, walls) in cases)
         {
             var map = new char[20, 20];
             for (int a = 0; a < 20; a++)
@@ -92,7 +93,7 @@ public class EditorTests : Play
             typeof(DesignTool).GetField("map", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(tool, map);
             int before = InvalidCount();
             tool.clickExit();
-            Assert.Equal(walls.Length == 17, InvalidCount() == before);
+            Assert.Equal(valid, InvalidCount() == before);
         }
         Assert.Equal(new string('#', 18) + " #", Saved()[10]);
     }

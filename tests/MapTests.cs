@@ -59,6 +59,17 @@ public class MapTests : Play
         Assert.Equal(2, rows.Sum(r => r.Count(c => c == '|')));
         Assert.Single(Engine.objects, o => o.tag == "Player");
         Assert.Single(Engine.objects, o => o.tag == "Enemy");
+        for (int load = 0; load < 10; load++)
+        {
+            Program.Begin();
+            Run("click Map1", "wait 1");
+            Assert.Equal((1, 1), (GenerateMap.map.Cast<char>().Count(c => c == 'P'), GenerateMap.map.Cast<char>().Count(c => c == 'E')));
+        }
+
+        WriteMap(Enumerable.Range(1, 18).SelectMany(a => Enumerable.Range(1, 18).Select(b => (a, b, '#'))).ToArray());
+        Program.Begin();
+        Run("click Map1", "wait 2");
+        Assert.DoesNotContain("Exception", output.ToString());
     }
 
     [Fact]
@@ -72,6 +83,10 @@ public class MapTests : Play
         Assert.Equal(2, player.position.z, 1);
         Run("look 18 0", "key W down", "wait 25", "key W up");
         Assert.Equal(1, player.position.x, 1);
+        float x = player.position.x;
+        Run("look 0 5", "key W down", "wait 25", "key W up", "look 0 -3");
+        Assert.Equal(x + 1, player.position.x, 2);
+        Assert.Equal(0.5f, player.position.y, 2);
         Run("key A down", "wait 150", "key A up", "wait 1");
         Assert.Equal(3.2f, player.position.z, 2);
         Vector3 camera = Find("Main Camera").transform.position;
@@ -103,6 +118,9 @@ public class MapTests : Play
         int steps = Math.Max(Math.Abs(15 - path.startX), Math.Abs(15 - path.startY));
         Assert.Equal(steps, string.Concat(MapRows()).Count(c => c == '@') + 1);
         Assert.Equal(steps, path.tileGoal.Count);
+        string away = Math.Abs(15 - path.startX) >= Math.Abs(15 - path.startY) ? (path.startX > 15 ? "A" : "D") : (path.startY > 15 ? "S" : "W");
+        Run($"key {away} down", "wait 25", $"key {away} up", "wait 1", "key Space down", "wait 1", "key Space up");
+        Assert.Equal(steps + 1, path.tileGoal.Count);
 
         WriteMap(Enumerable.Range(1, 18).Select(b => (10, b, '#')).ToArray());
         Program.Begin();
