@@ -15,7 +15,7 @@ public class MovingPlayer : MonoBehaviour
     private float mouseSensitivity;
     private float speedMovement;
     private Vector3 currentPosition;
-    GameObject parent;
+    GameObject enemy;
     /// <summary>
     /// The player's grid cell, plus the previous one so the old 'P' mark can be cleared.
     /// </summary>
@@ -24,7 +24,7 @@ public class MovingPlayer : MonoBehaviour
     void Start()
     {
 
-        parent = GameObject.FindGameObjectWithTag("Enemy");
+        enemy = GameObject.FindGameObjectWithTag("Enemy");
         speedMovement = 2f;
         mouseSensitivity = 5;
         animator = GetComponent<Animator>();
@@ -33,7 +33,7 @@ public class MovingPlayer : MonoBehaviour
         Cursor.lockState = CursorLockMode.Locked;
         Cursor.visible = false;
         GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;
-        parent = GameObject.FindGameObjectWithTag("Enemy");
+        enemy = GameObject.FindGameObjectWithTag("Enemy");
     }
 
     public void getShield()
@@ -92,12 +92,12 @@ public class MovingPlayer : MonoBehaviour
             // Holding Space while standing still runs the enemy's path search and shows the path.
             if (Input.GetKey(KeyCode.Space))
             {
-                parent.GetComponent<PathFinding>().runDijkstra();
-                parent.GetComponent<PathFinding>().printMap();
+                enemy.GetComponent<PathFinding>().runDijkstra();
+                enemy.GetComponent<PathFinding>().printMap();
             }
             animator.SetBool("isMove", Input.GetKey(KeyCode.None));
             // The target is only updated while the player is not pressing movement keys.
-            parent.GetComponent<PathFinding>().setTargetPosition(playerY, playerX);
+            enemy.GetComponent<PathFinding>().setTargetPosition(playerY, playerX);
 
         }
 
@@ -105,12 +105,12 @@ public class MovingPlayer : MonoBehaviour
         // When the player changes cell, clears the old mark and resets the search queue.
         if (befPlayerX != playerX || befPlayerY != playerY)
         {
-            parent.GetComponent<PathFinding>().logicMap[befPlayerY, befPlayerX].symbol = ' ';
-            parent.GetComponent<PathFinding>().tileList = new List<PathFinding.Tile>();
+            enemy.GetComponent<PathFinding>().logicMap[befPlayerY, befPlayerX].symbol = ' ';
+            enemy.GetComponent<PathFinding>().tileList = new List<PathFinding.Tile>();
             befPlayerY = playerY;
             befPlayerX = playerX;
         }
-        parent.GetComponent<PathFinding>().logicMap[playerY, playerX].symbol = 'P';
+        enemy.GetComponent<PathFinding>().logicMap[playerY, playerX].symbol = 'P';
 
 
 
