@@ -6,8 +6,8 @@ using UnityEngine;
 /// </summary>
 public class MoveBody : MonoBehaviour {
     private bool isMouseDown;
-    private Vector2 max=new Vector2(-15,10);
-    private Vector2 may= new Vector2(508 , 543);
+    private Vector2 rangeX=new Vector2(-15,10);
+    private Vector2 rangeZ= new Vector2(508 , 543);
     private float rotateX;
     private float sens;
     private Vector3 move;
@@ -24,8 +24,8 @@ public class MoveBody : MonoBehaviour {
         float moveVert = Input.GetAxis("Vertical");
         move += transform.forward * moveVert * Time.deltaTime * sens;
         move += transform.right * moveHor * Time.deltaTime * sens;
-        move.x = Mathf.Clamp(move.x, max.x, max.y);
-        move.z = Mathf.Clamp(move.z, may.x, may.y);
+        move.x = Mathf.Clamp(move.x, rangeX.x, rangeX.y);
+        move.z = Mathf.Clamp(move.z, rangeZ.x, rangeZ.y);
         transform.position =move;
         // Turning about the vertical axis happens only while the right button is held.
         if (Input.GetMouseButtonDown(1))
