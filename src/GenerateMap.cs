@@ -20,7 +20,7 @@ public class GenerateMap : MonoBehaviour {
     private bool isPlayerSpawn = false;
     private bool isEnemySpawn = false;
 
-    public List<Room> vroom=new List<Room>();
+    public List<Room> rooms=new List<Room>();
     /// <summary>
     /// Draws one wall across the area at 30 to 40 percent of its span, with at most one gap as a
     /// door, and queues the two halves for the opposite split direction while the area exceeds 200
@@ -45,8 +45,8 @@ public class GenerateMap : MonoBehaviour {
             // The area test uses the parent's full size, so halves smaller than 200 cells can
             // still be queued once more.
             if ((width - x) * (height - y) > 200) {
-                vroom.Add(new Room(x, y, width, yPos + y, !splitHorizon));
-                vroom.Add(new Room(x, yPos + y, width, height, !splitHorizon));
+                rooms.Add(new Room(x, y, width, yPos + y, !splitHorizon));
+                rooms.Add(new Room(x, yPos + y, width, height, !splitHorizon));
             }
         }
         else if (!splitHorizon) {
@@ -62,8 +62,8 @@ public class GenerateMap : MonoBehaviour {
             }
             if ((width - x) * (height - y) > 200)
             {
-                vroom.Add(new Room(x, y, xPos + x, height, !splitHorizon));
-                vroom.Add(new Room(xPos + x, y, width, height, !splitHorizon));
+                rooms.Add(new Room(x, y, xPos + x, height, !splitHorizon));
+                rooms.Add(new Room(xPos + x, y, width, height, !splitHorizon));
             }
         }
     }
@@ -162,11 +162,11 @@ public class GenerateMap : MonoBehaviour {
 
     public void generateMap() {
         // Rooms are processed in FIFO order until none remain; each split may queue two more.
-        vroom.Add(new Room(0,0,29,29,false));
-        while (vroom.Count!=0) {
-            Room r = vroom[0];
+        rooms.Add(new Room(0,0,29,29,false));
+        while (rooms.Count!=0) {
+            Room r = rooms[0];
             split(r.x, r.y, r.width, r.height, r.splitHorizon);
-            vroom.Remove(r);
+            rooms.Remove(r);
         }
 
         printMap();

@@ -34,7 +34,7 @@ public class MapTests : Play
             {
                 GenerateMap.map = new char[30, 30];
                 generate.initMap();
-                generate.vroom.Clear();
+                generate.rooms.Clear();
                 generate.split(0, 0, 29, 29, horizontal);
                 var lines = Enumerable.Range(1, 28).Select(i => new string(Enumerable.Range(1, 28)
                     .Select(j => horizontal ? GenerateMap.map[i, j] : GenerateMap.map[j, i]).ToArray())).ToList();
@@ -42,7 +42,7 @@ public class MapTests : Play
                 Assert.InRange(wall, 8, 10);
                 Assert.InRange(lines[wall - 1].Count(c => c == ' '), 0, 1);
                 Assert.Equal(27, lines.Count(l => !l.Contains('#')));
-                Assert.Equal(2, generate.vroom.Count);
+                Assert.Equal(2, generate.rooms.Count);
             }
     }
 
