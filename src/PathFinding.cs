@@ -63,11 +63,11 @@ public class PathFinding : MonoBehaviour {
         tileList.Add(logicMap[startY, startX]);
     }
 
-    public void mark(Tile curr,int targetX,int targetY)
+    public void mark(Tile curr,int offsetX,int offsetY)
     {
         
-        int x = curr.x + targetX;
-        int y = curr.y + targetY;
+        int x = curr.x + offsetX;
+        int y = curr.y + offsetY;
 
 
         // Rejects index 29 as well, so neighbours on the last row or column are never marked.
