@@ -190,8 +190,8 @@ public class DesignTool : MonoBehaviour
                 {
                     map[(int)(rch.transform.localPosition.x * -1.0f - 1.0f), (int)(rch.transform.localPosition.z * -1.0f - 1.0f)] = '|';
                     Debug.Log(((int)rch.transform.localPosition.x * -1 - 1) + " " + (int)(rch.transform.localPosition.z * -1.0f - 1.0f));
-                    Vector3 spawnWallPos = new Vector3(rch.transform.position.x, rch.transform.position.y + 0.625f, rch.transform.position.z);
-                    Instantiate(potion, spawnWallPos, Quaternion.identity, rch.transform);
+                    Vector3 spawnPotionPos = new Vector3(rch.transform.position.x, rch.transform.position.y + 0.625f, rch.transform.position.z);
+                    Instantiate(potion, spawnPotionPos, Quaternion.identity, rch.transform);
                 }
                 else if (Input.GetMouseButtonDown(0))//สำหรับtag potion
                 {
@@ -204,13 +204,13 @@ public class DesignTool : MonoBehaviour
                                 // A potion's hit transform sits two levels below its tile and a
                                 // wall's one level, hence parent.parent here.
                                 map[(int)(rch.transform.parent.parent.localPosition.x * -1.0f - 1.0f), (int)(rch.transform.parent.parent.localPosition.z * -1.0f - 1.0f)] = ' ';
-                                Destroy(rch.transform.gameObject as GameObject);
+                                Destroy(rch.transform.gameObject);
                             }
                             else
                             {
                                 map[(int)(rch.transform.parent.localPosition.x * -1.0f - 1.0f), (int)(rch.transform.parent.localPosition.z * -1.0f - 1.0f)] = ' ';
                                 Debug.Log(((int)rch.transform.parent.localPosition.x * -1 - 1) + " " + (int)(rch.transform.parent.localPosition.z * -1.0f - 1.0f));
-                                Destroy(rch.transform.gameObject as GameObject);
+                                Destroy(rch.transform.gameObject);
                             }
                         }
                     }
