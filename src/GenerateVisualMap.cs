@@ -67,12 +67,8 @@ public class GenerateVisualMap : MonoBehaviour {
         }
     }
     public void openPath(Tile tile) {
-        int currX = tile.x;
-        int currY = tile.y;
-        int ParentX = tile.parent.x;
-        int ParentY = tile.parent.y;
         // The midpoint between child and parent is the wall cell that sits between them.
-        map[(currY + ParentY) / 2, (currX + ParentX) / 2].symbol = ' ';
+        map[(tile.y + tile.parent.y) / 2, (tile.x + tile.parent.x) / 2].symbol = ' ';
     }
 
     public void generateMap() {

@@ -15,7 +15,7 @@ public class Target : MonoBehaviour
 
     public void takeDamage(float damage)
     {
-        Instantiate(explosion, new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z), Quaternion.identity,this.transform);
+        Instantiate(explosion, this.transform.position, Quaternion.identity,this.transform);
         target.AddForce(0, 0, 5 * Time.deltaTime);
         if (transform.tag.Equals("Player")&&transform.GetComponent<MovingPlayer>().shieldHealth>0)
         {

@@ -36,7 +36,6 @@ public class VSync : MonoBehaviour {
     public void clickResolution()
     {
         int resolutionIndex = resolutionList.value;
-        string[] parts = resolutionList.options[resolutionIndex].text.Split('X');
         Debug.Log(resolutionList.options[resolutionIndex].text);
         // Relies on dropdownResolution having filled the resolution array, which Start does.
         Screen.SetResolution(resolution[resolutionIndex].width, resolution[resolutionIndex].height, true);
